@@ -6,7 +6,7 @@ using Microsoft.SqlServer.Server;
 /// Static class hosting SQL Server CLR functions; each public static method maps to a T-SQL
 /// function.
 /// </summary>
-public class UserDefinedFunctions 
+public partial class UserDefinedFunctions 
 { 
      [Microsoft.SqlServer.Server.SqlFunction] 
     public static double FactClr(double x) 

@@ -5,7 +5,7 @@ using System.Threading;
 using Microsoft.SqlServer.Server;
 using System.Collections;
 
-public class UserDefinedFunctions
+public partial class UserDefinedFunctions
 {
     [SqlFunction(FillRowMethodName = "FillRow",
                  TableDefinition  = "num int")]

@@ -1,0 +1,33 @@
+// Stand-in for the part of SQL Server's in-process API that 003_part calls: the host is not to be
+// had here, so its pipe writes each result set to the console instead of to the caller.
+using System;
+using System.Linq;
+
+namespace Microsoft.SqlServer.Server
+{
+    public static class SqlContext
+    {
+        public static SqlPipe Pipe { get; } = new SqlPipe();
+    }
+
+    public class SqlPipe
+    {
+        public void SendResultsStart(SqlDataRecord record)
+        {
+            Console.WriteLine(string.Join("\t", Enumerable.Range(0, record.FieldCount).Select(record.GetName)));
+        }
+
+        public void SendResultsRow(SqlDataRecord record)
+        {
+            Console.WriteLine(string.Join("\t", Enumerable.Range(0, record.FieldCount).Select(record.GetValue)));
+        }
+
+        public void SendResultsEnd()
+        {
+        }
+    }
+
+    public class SqlProcedureAttribute : Attribute
+    {
+    }
+}

@@ -18,7 +18,7 @@ namespace Dimensions
         public static LDim Parse(SqlString s)
         {
             string[] parts = s.Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length != 2) throw new FormatException("Not a number and a unit: " + s.Value);
+            if (parts.Length != 2) throw new FormatException(s.Value);
             return new LDim { value = double.Parse(parts[0], CultureInfo.InvariantCulture), unit = parts[1] };
         }
 

@@ -1,5 +1,4 @@
-// Stand-in for the part of SQL Server's in-process API that 003_part calls: the host is not to be
-// had here, so its pipe writes each result set to the console instead of to the caller.
+// Stand-in for the part of SQL Server's in-process API that 003_part calls; its pipe writes to the console.
 using System;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-// Stand-in for the part of SQL Server's in-process API that 003_part calls; its pipe writes to the console.
+// Stand-in for the part of SQL Server's in-process API that StoredProcedures.Pipeline calls; its pipe writes to the console.
 using System;
 using System.Linq;
 

@@ -39,7 +39,7 @@ namespace UseLDimOnClient
                         // One LDim and its Read call are reused across rows, so each row
                         // overwrites the previous value.
                         LDim len = new LDim();
-                        System.Data.SqlTypes.SqlBytes bytes = new System.Data.SqlTypes.SqlBytes();
+                        System.Data.SqlTypes.SqlBytes bytes;
                         while (rdr.Read())
                         {
                             // Ordinal 1 is "length", matching the select list order.
